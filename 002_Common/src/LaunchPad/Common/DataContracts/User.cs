@@ -31,9 +31,9 @@ namespace LaunchPad.Common.DataContracts
 		        // "CN=Sales,OU=Groups,DC=example,DC=com" gives start 3, comma 8, length 5,
 		        // "Sales"; with no comma the length is negative and Substring throws, and any
 		        // other prefix leaves Name empty.
-		        name = distinguishedName.Substring ( distinguishedName.IndexOf ( "CN=" ) + 3, distinguishedName.IndexOf ( "," ) - distinguishedName.IndexOf ( "CN=" ) - 3 );
+		        name = distinguishedName.Substring ( distinguishedName.IndexOf ( "CN=", StringComparison.OrdinalIgnoreCase ) + 3, distinguishedName.IndexOf ( "," ) - distinguishedName.IndexOf ( "CN=", StringComparison.OrdinalIgnoreCase ) - 3 );
 		    }else if ( distinguishedName.StartsWith ( "OU=", StringComparison.OrdinalIgnoreCase ) ) {
-		        name = distinguishedName.Substring ( distinguishedName.IndexOf ( "OU=" ) + 3, distinguishedName.IndexOf ( "," ) - distinguishedName.IndexOf ( "OU=" ) - 3 );
+		        name = distinguishedName.Substring ( distinguishedName.IndexOf ( "OU=", StringComparison.OrdinalIgnoreCase ) + 3, distinguishedName.IndexOf ( "," ) - distinguishedName.IndexOf ( "OU=", StringComparison.OrdinalIgnoreCase ) - 3 );
 		    }
 
 			// Instantiate
