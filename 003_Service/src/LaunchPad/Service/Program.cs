@@ -19,6 +19,7 @@ namespace LaunchPad.Service
 			var baseAddress = ConfigurationManager.AppSettings [ "BaseAddress" ];
 			var store = Store.Load ( GetPath ( ConfigurationManager.AppSettings [ "DataFile" ] ) );
 			Open ( typeof ( IClientService ), new ClientService ( store ), baseAddress + "/client" );
+			Open ( typeof ( IConsoleService ), new ConsoleService ( store ), baseAddress + "/console" );
 			Console.WriteLine ( "LaunchPad back end serving at {0}", baseAddress );
 			Thread.Sleep ( Timeout.Infinite );
 		}

@@ -39,8 +39,18 @@ namespace LaunchPad.Service
 			using ( var file = File.OpenRead ( path ) ) {
 				var store = ( Store )Serializer.ReadObject ( file );
 				store._path = path;
+				store.Catalogs.ForEach ( c => c.Contents = store.GetContents ( c.Contents ) );
 				return store;
 			}
+		}
+
+		/// <summary>
+		/// The stored contents whose IDs the given ones have, so that a catalog shares its
+		/// contents with the store.
+		/// </summary>
+		public List < Content > GetContents ( List < Content > given )
+		{
+			return Contents.Where ( c => given.Any ( g => g.ID == c.ID ) ).ToList ( );
 		}
 
 		public void Save ( )
