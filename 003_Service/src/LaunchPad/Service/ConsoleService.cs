@@ -135,6 +135,8 @@ namespace LaunchPad.Service
 		{
 			var content = FindContent ( id );
 			if ( content == null ) {
+				// Read, so that Mono's listener keeps the connection for the next request.
+				icon.CopyTo ( Stream.Null );
 				return null;
 			}
 			var folder = Program.GetPath ( ConfigurationManager.AppSettings [ "IconFolder" ] );
