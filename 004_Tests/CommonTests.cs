@@ -1,10 +1,12 @@
 /*
  * Tests of what runs without the back end: redirector.exe, User's names from distinguished names,
- * and ProxyFactory's cache of channel factories.
+ * Patch's version from its name, and ProxyFactory's cache of channel factories.
  */
 using System;
 using System.IO;
+using System.ServiceModel;
 using GtkSharpInstaller;
+using Launchpad.Common.Enums;
 using LaunchPad.Common.DataContracts;
 using LaunchPad.Common.Factory;
 using Xunit;
@@ -46,19 +48,40 @@ namespace LaunchPad.Tests
 		}
 
 		[Fact]
-		public void ProxyFactoryCachesOneFactoryPerContractAndCredential ( )
+		public void PatchTakesItsVersionFromTheDateInItsName ( )
+		{
+			Assert.Equal ( new System.Version ( 2012, 3, 15 ), new Patch ( "game_release-2012-3-15" ).Version );
+			Assert.Equal ( new System.Version ( 2012, 3, 15, 2 ), new Patch ( "game_release-2012-3-15_2.zip" ).Version );
+		}
+
+		[Fact]
+		public void ProxyFactoryCachesOneFactoryPerContractCredentialAndAddress ( )
 		{
 			using ( var factory = new ProxyFactory ( "svc", "secret", "CORP" ) ) {
 				factory.GetService < IClientService > ( "http://localhost:1/client" );
 				factory.GetService < IClientService > ( "http://localhost:1/client" );
 				new ProxyFactory ( "other", "secret", "CORP" ).GetService < IClientService > ( "http://localhost:1/client" );
 				factory.GetService < IConsoleService > ( "http://localhost:1/console" );
-				Assert.Equal ( 3, ProxyFactory.Factories.Count );
-				var cached = ProxyFactory.Factories [ "IClientServicesvcCORP" ];
-				Assert.Equal ( "IClientServicesvcCORP", cached.GetKey ( ) );
+				factory.GetService < IClientService > ( "http://localhost:2/client" );
+				Assert.Equal ( 4, ProxyFactory.Factories.Count );
+				var cached = ProxyFactory.Factories [ "IClientServicesvcCORPhttp://localhost:1/client" ];
+				Assert.Equal ( "IClientServicesvcCORPhttp://localhost:1/client", cached.GetKey ( ) );
 				factory.Dispose ( );
 				Assert.Empty ( ProxyFactory.Factories );
-				Assert.Equal ( System.ServiceModel.CommunicationState.Closed, cached.State );
+				Assert.Equal ( CommunicationState.Closed, cached.State );
+			}
+		}
+
+		[Fact]
+		public void ProxyFactoryClosesAFaultedChannelAndDropsAFaultedFactory ( )
+		{
+			using ( var factory = new ProxyFactory ( "svc", "secret", "CORP" ) ) {
+				var channel = ( IClientChannel )factory.GetService < IClientService > ( "http://localhost:1/client" );
+				var key = "IClientServicesvcCORPhttp://localhost:1/client";
+				ProxyFactory.ChannelFaulted ( channel, EventArgs.Empty );
+				ProxyFactory.FactoryFaulted ( ProxyFactory.Factories [ key ], EventArgs.Empty );
+				Assert.Equal ( CommunicationState.Closed, channel.State );
+				Assert.False ( ProxyFactory.Factories.ContainsKey ( key ) );
 			}
 		}
 	}

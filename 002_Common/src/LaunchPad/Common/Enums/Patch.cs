@@ -14,9 +14,9 @@ namespace Launchpad.Common.Enums
         /// <param name="fullName">Complete name of the patch; can be game_release-YYYY-M-DD, game_release-YYYY-M-DD_hotfix-x or even game_release-YYYY-M-DD_x.zip</param>
         public Patch(string fullName)
         {
-            // Only letters and underscores are stripped, so digits, dots and hyphens remain and
-            // must form a dotted version to parse.
-            Version.TryParse( Regex.Replace(fullName, @"[a-zA-Z_]", ""), out var version);
+            // Every run of other characters than digits becomes one dot, so the date and the hotfix
+            // number form a dotted version: game_release-2012-3-15_2.zip gives 2012.3.15.2.
+            Version.TryParse( Regex.Replace(fullName, @"[^0-9]+", ".").Trim('.'), out var version);
             // A failed parse leaves Version null instead of throwing.
             Version = version;
             Name = fullName;

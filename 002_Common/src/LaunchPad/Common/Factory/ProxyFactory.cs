@@ -1,11 +1,11 @@
 /*
  * Caches opened WCF channel factories for JSON web contracts and hands out client proxies from
  * them, sending a fixed NTLM Windows credential. GetService calls GetFactory, which builds a key
- * from the contract type and the credential and looks it up in the static Factories dictionary
- * under SyncRoot. On a miss it creates, configures and opens a new ChannelFactory<T>; GetService
- * then creates a channel from it and hooks the channel's Faulted event. The cache, binding and
- * behavior are static, so every ProxyFactory instance shares them, and FactoryFaulted drops a
- * faulted factory from the cache.
+ * from the contract type, the credential and the endpoint address and looks it up in the static
+ * Factories dictionary under SyncRoot. On a miss it creates, configures and opens a new
+ * ChannelFactory<T>; GetService then creates a channel from it and hooks the channel's Faulted
+ * event. The cache, binding and behavior are static, so every ProxyFactory instance shares them,
+ * and FactoryFaulted drops a faulted factory from the cache.
  */
 using System;
 using System.Collections.Generic;
@@ -42,17 +42,17 @@ namespace LaunchPad.Common.Factory
 				throw new ArgumentNullException ( "Could not find the ChannelFactory credentials to generate key" );
 			}
 			var clientCredentials = channelFactory.Credentials.Windows.ClientCredential;
-			return GetKey ( clientCredentials, interfaceType );
+			return GetKey ( clientCredentials, interfaceType, channelFactory.Endpoint.Address.Uri );
 		}
 
 		/// <summary>
-		/// The key is the type's short name, user name and domain joined with no separator, e.g.
-		/// IClientService, "svc", "CORP" gives "IClientServicesvcCORP"; namespace and password take
-		/// no part.
+		/// The key is the type's short name, user name, domain and address joined with no separator,
+		/// e.g. IClientService, "svc", "CORP", http://localhost:1/client gives
+		/// "IClientServicesvcCORPhttp://localhost:1/client"; namespace and password take no part.
 		/// </summary>
-		public static string GetKey ( this NetworkCredential networkCredential, Type type )
+		public static string GetKey ( this NetworkCredential networkCredential, Type type, Uri address )
 		{
-			var key = string.Format ( "{0}{1}{2}", type.Name, networkCredential.UserName, networkCredential.Domain );
+			var key = string.Format ( "{0}{1}{2}{3}", type.Name, networkCredential.UserName, networkCredential.Domain, address );
 			return key;
 		}
 	}
@@ -106,7 +106,7 @@ namespace LaunchPad.Common.Factory
 
 		/// <summary>
 		/// Attached to every channel from GetService: tries an orderly Close, falls back to Abort
-		/// if Close throws, then throws.
+		/// if Close throws.
 		/// </summary>
 		public static void ChannelFaulted ( object sender, EventArgs e )
 		{
@@ -120,7 +120,6 @@ namespace LaunchPad.Common.Factory
 			} catch {
 				channel.Abort ( );
 			}
-			throw new ApplicationException ( "Channel is in a faulted state" );
 		}
 
 		public static void FactoryFaulted ( object sender, EventArgs args )
@@ -134,10 +133,10 @@ namespace LaunchPad.Common.Factory
 			}
 
 			var key = channelFactory.GetKey ( );
-			if ( Factories.ContainsKey ( key ) )
-				Factories.Remove ( key );
-
-			throw new ApplicationException ( "Exc_ChannelFactoryFailure" );
+			lock ( SyncRoot ) {
+				if ( Factories.ContainsKey ( key ) )
+					Factories.Remove ( key );
+			}
 		}
 
 		public ProxyFactory ( string userName, string password, string domain = "" )
@@ -167,7 +166,7 @@ namespace LaunchPad.Common.Factory
 
 		private ChannelFactory < T > GetFactory < T > ( string endpointAddress )
 		{
-			var key = _clientCredentials.GetKey ( typeof ( T ) );
+			var key = _clientCredentials.GetKey ( typeof ( T ), new Uri ( endpointAddress ) );
 			// The lock covers both lookup and creation, so two callers with the same key cannot
 			// both build a factory; Add would throw on the duplicate.
 			lock ( SyncRoot ) {
