@@ -15,10 +15,10 @@ namespace GtkSharpInstaller {
 			psi.UseShellExecute = false;
 			System.Diagnostics.Process program = System.Diagnostics.Process.Start (psi);
 
-			System.IO.StreamWriter r = new System.IO.StreamWriter (System.IO.File.Create (args [1]));
+			System.IO.StreamWriter writer = new System.IO.StreamWriter (System.IO.File.Create (args [1]));
 			// WriteLine appends an extra newline after the captured text.
-			r.WriteLine (program.StandardOutput.ReadToEnd ());
-			r.Close ();
+			writer.WriteLine (program.StandardOutput.ReadToEnd ());
+			writer.Close ();
 			return 0;
 		}
 	}

@@ -23,10 +23,8 @@ namespace LaunchPad.Common.DataContracts
 		{
 			string name = "";
 
-			bool isCNFormat = distinguishedName.StartsWith ( "CN=", StringComparison.OrdinalIgnoreCase );
-
 			// Get Name
-		    if ( isCNFormat ) {
+		    if ( distinguishedName.StartsWith ( "CN=", StringComparison.OrdinalIgnoreCase ) ) {
 		        // Takes the text between the prefix and the first comma:
 		        // "CN=Sales,OU=Groups,DC=example,DC=com" gives start 3, comma 8, length 5,
 		        // "Sales"; with no comma the length is negative and Substring throws, and any

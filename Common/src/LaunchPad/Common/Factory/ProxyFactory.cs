@@ -25,14 +25,12 @@ namespace LaunchPad.Common.Factory
 		/// </summary>
 		public static Type GetGenericType ( this ChannelFactory channelFactory )
 		{
-			var arguments = channelFactory.GetType ( ).GetGenericArguments ( );
-			return arguments[0];
+			return channelFactory.GetType ( ).GetGenericArguments ( )[0];
 		}
 
 		public static string GetKey ( this IChannelFactory channelFactory )
 		{
-			var factory = channelFactory as ChannelFactory;
-			return GetKey ( factory );
+			return GetKey ( channelFactory as ChannelFactory );
 		}
 
 		public static string GetKey ( this ChannelFactory channelFactory )
@@ -52,8 +50,7 @@ namespace LaunchPad.Common.Factory
 		/// </summary>
 		public static string GetKey ( this NetworkCredential networkCredential, Type type, Uri address )
 		{
-			var key = string.Format ( "{0}{1}{2}{3}", type.Name, networkCredential.UserName, networkCredential.Domain, address );
-			return key;
+			return string.Format ( "{0}{1}{2}{3}", type.Name, networkCredential.UserName, networkCredential.Domain, address );
 		}
 	}
 
